@@ -443,11 +443,9 @@ namespace HPIConverter
 		{
 			saveFileDialog.Filter = "PNG images (.png)|*.png";
 			saveFileDialog.DefaultExt = "png";
-			saveFileDialog.FileName = m_helper.GetFileName();
+			saveFileDialog.FileName = m_helper.GetFileName() + "_mask";
 			if (saveFileDialog.ShowDialog().Equals(DialogResult.OK)) 
 			{
-   				// The mask is written under the same default name as the picture, so saving both
-   				// as PNG with the defaults overwrites one with the other.
    				BinaryWriter bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
    				try 
    				{
