@@ -346,11 +346,13 @@ namespace HPIConverter
 				// failed load leaves a previous image savable.
 				if (m_helper.LoadFile(openFileDialog.FileName))
 				{
-					// Only the JPEG and PNG buttons are cleared here; their menu items and the
-					// mask controls are left as they were until the check below re-enables all
-					// six.
+					// All six save controls are cleared here, and the check below re-enables them.
 					buttonSaveJpeg.Enabled = false;
+					saveJPEGMenuItem.Enabled = false;
 					buttonSavePng.Enabled = false;
+					savePNGMenuItem.Enabled = false;
+					buttonSaveMask.Enabled = false;
+					saveMaskMenuItem.Enabled = false;
 					// Load image
 					Image image = m_helper.GetImage();
 					// A null image leaves the previous picture on screen rather than blanking the
@@ -387,20 +389,23 @@ namespace HPIConverter
 			saveFileDialog.FileName = m_helper.GetFileName();
 			if (saveFileDialog.ShowDialog().Equals(DialogResult.OK)) 
 			{
-   				// The file is opened and truncated before the bytes are produced, so a failure in
-   				// GetJpegBytes leaves an empty file at the chosen path.
-   				BinaryWriter bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+   				BinaryWriter bw = null;
    				try 
    				{
-    				bw.Write(m_helper.GetJpegBytes());
+   					byte[] bytes = m_helper.GetJpegBytes();
+   					bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+    				bw.Write(bytes);
    				}
    				catch (Exception ex)
    				{
-   					ex.ToString();
+   					MessageBox.Show(ex.Message);
    				}
    				finally 
    				{
-    				bw.Close();
+   					if (bw != null)
+   					{
+   						bw.Close();
+   					}
    				}
 			}
 		}
@@ -417,19 +422,23 @@ namespace HPIConverter
 			saveFileDialog.FileName = m_helper.GetFileName();
 			if (saveFileDialog.ShowDialog().Equals(DialogResult.OK)) 
 			{
-   				// Same order as the JPEG save: the target is created empty first, and an error
-   				// from GetPngBytes leaves it empty and unreported.
-   				BinaryWriter bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+   				BinaryWriter bw = null;
    				try 
    				{
-    				bw.Write(m_helper.GetPngBytes());
+   					byte[] bytes = m_helper.GetPngBytes();
+   					bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+    				bw.Write(bytes);
    				}
-   				catch (Exception)
+   				catch (Exception ex)
    				{
+   					MessageBox.Show(ex.Message);
    				}
    				finally 
    				{
-    				bw.Close();
+   					if (bw != null)
+   					{
+   						bw.Close();
+   					}
    				}
 			}
 		}
@@ -446,17 +455,23 @@ namespace HPIConverter
 			saveFileDialog.FileName = m_helper.GetFileName() + "_mask";
 			if (saveFileDialog.ShowDialog().Equals(DialogResult.OK)) 
 			{
-   				BinaryWriter bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+   				BinaryWriter bw = null;
    				try 
    				{
-    				bw.Write(m_helper.GetMaskBytes());
+   					byte[] bytes = m_helper.GetMaskBytes();
+   					bw = new BinaryWriter(File.Open(saveFileDialog.FileName, FileMode.Create ));
+    				bw.Write(bytes);
    				}
-   				catch (Exception)
+   				catch (Exception ex)
    				{
+   					MessageBox.Show(ex.Message);
    				}
    				finally 
    				{
-    				bw.Close();
+   					if (bw != null)
+   					{
+   						bw.Close();
+   					}
    				}
 			}
 		}
@@ -473,6 +488,7 @@ namespace HPIConverter
 			if (convertForm.ShowDialog(this).Equals(DialogResult.OK))
 			{
 			}
+			convertForm.Dispose();
 		}
 		
 		/// <summary>
@@ -524,6 +540,7 @@ namespace HPIConverter
 		{
 			AboutForm aboutForm = new AboutForm();
 			aboutForm.ShowDialog(this);
+			aboutForm.Dispose();
 		}
     }
 }
